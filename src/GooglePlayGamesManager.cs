@@ -1,0 +1,72 @@
+using UnityEngine;
+using GooglePlayGames;
+public class GooglePlayGamesManager : Cross.SingletonDontDestroy<GooglePlayGamesManager>
+{
+
+    public static bool googlePlaySignIn;
+
+    public static void Initialize(System.Action action)
+    {
+        SignIn(action);
+    } // void
+
+    /// <summary>
+    /// Googleplayにログイン
+    /// </summary>
+    /// <param name="action">成功後の処理</param>
+    public static void SignIn(System.Action action)
+    {
+        // Activate must run before Social.localUser is used so Play Games handles the request.
+        PlayGamesPlatform.Activate();
+        // The callback runs action on both success and failure, so the game always continues;
+        // googlePlaySignIn only becomes true on success.
+        Social.localUser.Authenticate((success) =>
+        {
+            Debug.Log("login: " + success);
+            if (success)
+            {
+                googlePlaySignIn = true;
+                action();
+            }
+            else
+            {
+                action();
+            }
+
+        });
+    } // void
+
+    /// <summary>
+    /// Googleplayからログアウト
+    /// </summary>
+    public static void SignOut()
+    {
+        ((PlayGamesPlatform)Social.Active).SignOut();
+        googlePlaySignIn = false;
+    }
+
+    static System.Action<bool> ea;
+    /// <summary>
+    /// スコアを登録
+    /// </summary>
+    /// <param name="score">今回のスコア</param>
+    /// <param name="id">対象のID</param>
+    public static void GooglePlayScoreSet(int score,string id)
+    {
+        // ReportScore takes a long; widening an int never loses value.
+        long score1 = (long)score;
+        string id1 = id;
+        if (ea == null)
+        {
+            ea = (success) =>
+                    {
+                        Debug.Log("login: " + success);
+                    };
+        }
+        // The same callback is reused for every report; it logs "login:" although it reports the
+        // score submission result, not sign-in.
+        Social.ReportScore(score1, id1, ea
+        );
+    }
+
+}
