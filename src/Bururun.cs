@@ -285,6 +285,7 @@ public class Bururun : MonoBehaviour
 
         endFlg = true;
         buttonParent.SetActive(false);
+        lineManager.GameStart();
 
         // BgmNumber holds an Audio enum value (0, 6 or 7 from BgmSet), so the cast plays the
         // chosen track.

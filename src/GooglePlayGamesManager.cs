@@ -1,6 +1,6 @@
 using UnityEngine;
 using GooglePlayGames;
-public class GooglePlayGamesManager : Cross.SingletonDontDestroy<GooglePlayGamesManager>
+public class GooglePlayGamesManager : SingletonMonoBehaviour<GooglePlayGamesManager>
 {
 
     public static bool googlePlaySignIn;

@@ -139,6 +139,6 @@ public class LoginTimer : MonoBehaviour
 	void DataSend()
 	{
 		// Kind 2 record carrying session seconds and play count; every other slot is sent as null.
-		Service.InsertCommonHistory (2, Utility.GenerateId, null, null, OneLoginSecond,OnePlayCount, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+		Cross.WebService.Service.InsertCommonHistory (2, Utility.GenerateId, null, null, OneLoginSecond,OnePlayCount, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
 	}
 }

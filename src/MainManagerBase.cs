@@ -5,7 +5,7 @@ using Cross;
 /// MainManagerとして扱うスクリプト<br/>
 /// 初期化処理や、追加スクリプトを子として持たせる
 /// </summary>
-public abstract class MainManagerBase : SingletonDontDestroy<MainManagerBase>
+public abstract class MainManagerBase : SingletonMonoBehaviour<MainManagerBase>
 {
 	bool init = true;
 	/// <summary>

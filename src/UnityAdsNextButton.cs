@@ -7,6 +7,21 @@ public class UnityAdsNextButton : MonoBehaviour
 	LineManager lineManager;
 
 	/// <summary>
+	/// This object receives the ad's events, and the first rewarded ad is ready before the offer is
+	/// tapped.
+	/// </summary>
+	void Start ()
+	{
+		AppLovin.SetUnityAdListener (gameObject.name);
+		AppLovin.LoadRewardedInterstitial ();
+	}
+
+	public void OnClick ()
+	{
+		AppLovin.ShowRewardedInterstitial ();
+	}
+
+	/// <summary>
 	/// Event names are matched by substring: an approved reward continues the run, and a hidden
 	/// rewarded ad preloads the next one.
 	/// </summary>

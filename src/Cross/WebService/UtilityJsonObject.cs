@@ -1,0 +1,12 @@
+using System;
+
+namespace Cross.WebService
+{
+	/// <summary>
+	/// サーバーの返答の基底クラス
+	/// </summary>
+	[Serializable]
+	public class UtilityJsonObject
+	{
+	}
+}
