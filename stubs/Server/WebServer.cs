@@ -60,6 +60,11 @@ namespace Server
 		public string Url { get; }
 
 		/// <summary>
+		/// The day scores are recorded under for the daily ranking; null is today.
+		/// </summary>
+		public DateTime? Day { get; set; }
+
+		/// <summary>
 		/// A copy of the served requests so far (path and form), in order.
 		/// </summary>
 		public List<KeyValuePair<string, Dictionary<string, string>>> Requests
@@ -147,7 +152,7 @@ namespace Server
 				row.Score = Num("score");
 				if (row.Score != null)
 				{
-					string today = DateTime.Today.ToString("yyyy-MM-dd");
+					string today = (Day ?? DateTime.Today).ToString("yyyy-MM-dd");
 					if (!daily.TryGetValue(today, out var best)) daily[today] = best = new Dictionary<string, int>();
 					best[row.GenerateId] = Math.Max(row.Score.Value, best.TryGetValue(row.GenerateId, out int old) ? old : int.MinValue);
 				}

@@ -42,6 +42,34 @@ public abstract class World
 	protected static Scene S { get { return Scene.Current; } }
 
 	/// <summary>
+	/// The app starts again on the same device: what was saved is read back and the level is built.
+	/// </summary>
+	protected void Relaunch()
+	{
+		Host.Reset(storage);
+		Host.LoadLevel();
+	}
+
+	/// <summary>
+	/// What the engine and plug-ins print while the action runs.
+	/// </summary>
+	protected static string Printed(Action action)
+	{
+		var text = new StringWriter();
+		TextWriter old = Console.Out;
+		Console.SetOut(text);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(old);
+		}
+		return text.ToString();
+	}
+
+	/// <summary>
 	/// The forms the server got on that path since the given count of requests.
 	/// </summary>
 	protected static System.Collections.Generic.Dictionary<string, string>[] Sent(string path, int since = 0)
