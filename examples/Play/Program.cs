@@ -21,6 +21,7 @@ public static class Program
 		Host.Seconds(2.5f);
 		Scene s = Scene.Current;
 		Say("best score on the title: " + s.titleBestScoreText.text);
+		Say("server dialog: " + s.dialogTitle.text);
 
 		Say("start pressed");
 		s.bururun.GameStart();

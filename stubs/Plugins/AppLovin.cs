@@ -1,7 +1,6 @@
 // Stand-in for the AppLovin ad plug-in: no ad network is here. Each call is printed; events go, as
-// strings, to the onAppLovinEventReceived of the game object registered as listener, on later frames
-// as on a device. A shown ad stays on screen for AdSeconds of game time.
-using System.Collections.Generic;
+// strings, to the onAppLovinEventReceived of the game object registered as listener, a frame later
+// as on a device. A shown ad covers the app for AdSeconds of game time: the app is paused meanwhile.
 using UnityEngine;
 
 public static class AppLovin
@@ -11,7 +10,6 @@ public static class AppLovin
 	static string listener;
 	static bool interstitialLoaded;
 	static bool rewardedLoaded;
-	static Pump pump;
 
 	public static void InitializeSdk() { Debug.Log("[AppLovin] InitializeSdk"); }
 
@@ -43,6 +41,7 @@ public static class AppLovin
 			return;
 		}
 		interstitialLoaded = false;
+		Cover();
 		Send(0, "DISPLAYEDINTER");
 		Send(AdSeconds, "HIDDENINTER");
 	}
@@ -68,39 +67,31 @@ public static class AppLovin
 			return;
 		}
 		rewardedLoaded = false;
+		Cover();
 		Send(0, "DISPLAYEDREWARDED");
-		Send(AdSeconds, "REWARDAPPROVEDINFO");
-		Send(AdSeconds, "HIDDENREWARDED");
+		Send(AdSeconds, "REWARDAPPROVEDINFO", "HIDDENREWARDED");
 	}
 
-	static void Send(float seconds, string ev)
+	static void Cover()
 	{
-		if (pump == null)
-		{
-			pump = new GameObject("AppLovinEvents").AddComponent<Pump>();
-			Object.DontDestroyOnLoad(pump.gameObject);
-		}
-		// Kept in order of arrival time; events of the same time keep the order they were sent in.
-		int at = pump.events.FindIndex(e => e.Key > Time.time + seconds);
-		pump.events.Insert(at < 0 ? pump.events.Count : at, new KeyValuePair<float, string>(Time.time + seconds, ev));
+		Host.Pause(true);
+		Host.Later(Time.time + AdSeconds, () => Host.Pause(false));
 	}
 
-	class Pump : MonoBehaviour
+	/// <summary>
+	/// Events that arrive together go to the listener found as they arrive, even if the first of
+	/// them hides it.
+	/// </summary>
+	static void Send(float seconds, params string[] events)
 	{
-		public readonly List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
-
-		void Update()
+		Host.Later(Time.time + seconds, () =>
 		{
-			// Events that arrive together go to the listener found as they arrive, even if the first
-			// of them hides it.
 			GameObject target = listener == null ? null : GameObject.Find(listener);
-			while (events.Count > 0 && events[0].Key < Time.time)
+			foreach (string ev in events)
 			{
-				string ev = events[0].Value;
-				events.RemoveAt(0);
 				Debug.Log("[AppLovin] event " + ev + (target == null ? " (no listener)" : " -> " + listener));
 				if (target != null) target.SendMessage("onAppLovinEventReceived", ev);
 			}
-		}
+		});
 	}
 }

@@ -16,6 +16,7 @@ namespace UnityEngine
 		static readonly List<(float time, Action action)> timed = new List<(float, Action)>();
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static bool levelPending;
+		static bool paused;
 
 		/// <summary>
 		/// Builds the level's objects as its scene file would; LoadLevel runs it again.
@@ -34,7 +35,7 @@ namespace UnityEngine
 			Coroutines.Clear();
 			timed.Clear();
 			touching.Clear();
-			levelPending = false;
+			levelPending = paused = false;
 			Time.time = 0;
 			Time.frameCount = 0;
 			AudioListener.volume = 1;
@@ -87,7 +88,11 @@ namespace UnityEngine
 
 		internal static void RequestLevel() { levelPending = true; }
 
-		internal static void Later(float time, Action action) { timed.Add((time, action)); }
+		/// <summary>
+		/// Runs the action once game time reaches time, even while the app is paused: the device's own
+		/// events.
+		/// </summary>
+		public static void Later(float time, Action action) { timed.Add((time, action)); }
 
 		public static void Frames(int count, float deltaTime = 1f / 60f)
 		{
@@ -114,6 +119,7 @@ namespace UnityEngine
 				timed.Remove(due);
 				due.action();
 			}
+			if (paused) return;
 			Physics();
 			List<MonoBehaviour> scripts = Objects.Where(o => o.activeInHierarchy)
 				.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
@@ -177,9 +183,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The app goes to the background (true) or comes back (false).
+		/// The app goes to the background (true) or comes back (false). While it is away, time passes
+		/// but no script, coroutine or animation runs.
 		/// </summary>
-		public static void Pause(bool pause) { Broadcast("OnApplicationPause", pause); }
+		public static void Pause(bool pause)
+		{
+			paused = pause;
+			Broadcast("OnApplicationPause", pause);
+		}
 
 		/// <summary>
 		/// The app closes: scripts hear OnApplicationQuit and the prefs are written, as Unity does.
