@@ -55,7 +55,13 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName.GetHashCode().ToString("x8"); } }
+		/// <summary>
+		/// Stays the same on this machine across runs, as a device's id does.
+		/// </summary>
+		public static string deviceUniqueIdentifier
+		{
+			get { return Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant(); }
+		}
 
 		public static string deviceModel { get { return "Android stand-in device"; } }
 	}

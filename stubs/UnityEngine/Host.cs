@@ -148,7 +148,7 @@ namespace UnityEngine
 		{
 			foreach (Coroutine co in Coroutines.ToList())
 			{
-				if (co.owner == null || !co.owner.isActiveAndEnabled) Coroutines.Remove(co);
+				if (co.owner == null || !co.owner.gameObject.activeInHierarchy) Coroutines.Remove(co);
 				else if (co.Due(endOfFrame)) co.Step(null);
 			}
 		}

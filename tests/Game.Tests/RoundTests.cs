@@ -12,6 +12,9 @@ public class RoundTests : World
 		int requests = Server.Requests.Count;
 		S.bururun.GameStart();
 		Assert.True(LineManager.FirstFlg);
+		Host.Pointer(new Vector3(Screen.width * 0.75f, 500, 0), true);
+		Host.Frame();
+		Assert.Equal(135, S.ball.transform.localPosition.x, 2);
 		Program.Avoid(4);
 		Assert.True(LineManager.Score >= 5, "score " + LineManager.Score);
 		Assert.Equal(LineManager.Score.ToString(), S.scoreText.text);
