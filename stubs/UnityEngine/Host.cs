@@ -13,6 +13,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> Objects = new List<GameObject>();
 		internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
 		internal static bool Building;
+		internal static List<Object> Dying;
 		static readonly List<(float time, Action action)> timed = new List<(float, Action)>();
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static bool levelPending;
@@ -34,6 +35,7 @@ namespace UnityEngine
 			Coroutines.Clear();
 			timed.Clear();
 			touching.Clear();
+			Dying = null;
 			levelPending = false;
 			Time.time = 0;
 			Time.frameCount = 0;
@@ -167,11 +169,16 @@ namespace UnityEngine
 					if (colliders[i].Overlaps(colliders[j])) now.Add((colliders[i], colliders[j]));
 				}
 			}
+			// As in Unity, what the callbacks destroy is gone only after all of them have run.
+			Dying = new List<Object>();
 			foreach (var pair in now.Where(p => !touching.Contains(p)).ToList())
 			{
 				if (pair.Item1.gameObject.activeInHierarchy) pair.Item1.gameObject.SendMessage("OnTriggerEnter", pair.Item2);
 				if (pair.Item2.gameObject.activeInHierarchy) pair.Item2.gameObject.SendMessage("OnTriggerEnter", pair.Item1);
 			}
+			List<Object> dying = Dying;
+			Dying = null;
+			dying.ForEach(Object.Destroy);
 			touching.Clear();
 			touching.UnionWith(now);
 		}
