@@ -197,7 +197,7 @@ namespace UnityEngine
 			return !endOfFrame && Time.frameCount > frame;
 		}
 
-		internal void Step(object unused)
+		internal void Step()
 		{
 			while (stack.Count > 0)
 			{

@@ -123,8 +123,7 @@ namespace UnityEngine
 			}
 			if (paused) return;
 			Physics();
-			List<MonoBehaviour> scripts = Objects.Where(o => o.activeInHierarchy)
-				.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+			List<MonoBehaviour> scripts = Active<MonoBehaviour>();
 			foreach (MonoBehaviour mb in scripts)
 			{
 				if (mb.isActiveAndEnabled && !mb.started && !mb.destroyed)
@@ -138,7 +137,7 @@ namespace UnityEngine
 				if (mb.isActiveAndEnabled && mb.started && !mb.destroyed) mb.Message("Update");
 			}
 			StepCoroutines(false);
-			foreach (Animator animator in Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Animator>()).ToList())
+			foreach (Animator animator in Active<Animator>())
 			{
 				animator.Advance(deltaTime);
 			}
@@ -146,12 +145,20 @@ namespace UnityEngine
 			if (levelPending) LoadLevel();
 		}
 
+		/// <summary>
+		/// The components of type T on active objects, taken before the callbacks change the scene.
+		/// </summary>
+		static List<T> Active<T>()
+		{
+			return Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
+		}
+
 		static void StepCoroutines(bool endOfFrame)
 		{
 			foreach (Coroutine co in Coroutines.ToList())
 			{
 				if (co.owner == null || !co.owner.gameObject.activeInHierarchy) Coroutines.Remove(co);
-				else if (co.Due(endOfFrame)) co.Step(null);
+				else if (co.Due(endOfFrame)) co.Step();
 			}
 		}
 
@@ -161,12 +168,11 @@ namespace UnityEngine
 		/// </summary>
 		static void Physics()
 		{
-			foreach (Rigidbody body in Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody>()).ToList())
+			foreach (Rigidbody body in Active<Rigidbody>())
 			{
 				body.transform.position += body.velocity * Time.deltaTime;
 			}
-			List<Collider> colliders = Objects.Where(o => o.activeInHierarchy)
-				.SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+			List<Collider> colliders = Active<Collider>().Where(c => c.enabled).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 			{
