@@ -174,10 +174,7 @@ public class LineManager : MonoBehaviour
 
     private void ScoreShow()
     {
-        if (scoreText != null)
-        {
-            scoreText.text = Score.ToString();
-        }
+        scoreText.text = Score.ToString();
     }
 
     /// <summary>
@@ -211,7 +208,7 @@ public class LineManager : MonoBehaviour
         }
 
         GameOverFlg = true;
-        if (canContinue && continueOffer != null)
+        if (canContinue)
         {
             continueTimer = continueSeconds;
             continueOffer.SetActive(true);
@@ -261,7 +258,6 @@ public class LineManager : MonoBehaviour
         {
             HighScore = Score;
             Bururun.HighScoreFlg = true;
-            RankingService.UpdateScore(Score, null, null, null);
             GooglePlayGamesManager.GooglePlayScoreSet(Score, LeaderboardId);
         }
 
@@ -269,6 +265,8 @@ public class LineManager : MonoBehaviour
         {
             LoginTimer.DailyBest = Score;
             Bururun.DailyBestFlg = true;
+            // A new best score is a new daily best too, so this also feeds the best-score list.
+            RankingService.UpdateScore(Score, null, null, null);
         }
 
         RankingManager.TotatlScore += Score;

@@ -21,8 +21,6 @@ public static class AppLovin
 
 	public static void ShowAd() { Debug.Log("[AppLovin] banner shown"); }
 
-	public static void HideAd() { Debug.Log("[AppLovin] banner hidden"); }
-
 	public static void PreloadInterstitial()
 	{
 		Debug.Log("[AppLovin] PreloadInterstitial");
@@ -52,8 +50,6 @@ public static class AppLovin
 		rewardedLoaded = true;
 		Send(0, "LOADEDREWARDED");
 	}
-
-	public static bool IsIncentInterstitialReady() { return rewardedLoaded; }
 
 	/// <summary>
 	/// A watched rewarded ad approves the reward, then hides.

@@ -35,6 +35,8 @@ namespace Server
 		// date (yyyy-MM-dd) -> generateId -> best score of that date
 		readonly Dictionary<string, Dictionary<string, int>> daily = new Dictionary<string, Dictionary<string, int>>();
 		readonly Dictionary<string, int> users = new Dictionary<string, int>();
+		// generateId -> the countryCode sent at registration, shown on that user's rows
+		readonly Dictionary<string, string> countries = new Dictionary<string, string>();
 
 		/// <summary>
 		/// Port 0 picks a free loopback port; a null data file means data.json beside the assembly.
@@ -149,12 +151,14 @@ namespace Server
 			case "/AvoidWeb/rest/ranking/updateScore":
 			{
 				Row row = RowOf(Get("generateId"));
-				row.Score = Num("score");
-				if (row.Score != null)
+				int? score = Num("score");
+				if (score != null)
 				{
+					// The game sends each new daily best, which can be below the player's best score.
+					row.Score = Math.Max(score.Value, row.Score ?? int.MinValue);
 					string today = (Day ?? DateTime.Today).ToString("yyyy-MM-dd");
 					if (!daily.TryGetValue(today, out var best)) daily[today] = best = new Dictionary<string, int>();
-					best[row.GenerateId] = Math.Max(row.Score.Value, best.TryGetValue(row.GenerateId, out int old) ? old : int.MinValue);
+					best[row.GenerateId] = Math.Max(score.Value, best.TryGetValue(row.GenerateId, out int old) ? old : int.MinValue);
 				}
 				return "{}";
 			}
@@ -188,6 +192,7 @@ namespace Server
 			{
 				string id = Guid.NewGuid().ToString("N");
 				users[id] = users.Count + 1;
+				countries[id] = Get("countryCode");
 				return JsonConvert.SerializeObject(new { generateId = id, userId = users[id] });
 			}
 			case "/AvoidWeb/rest/user/login":
@@ -216,7 +221,7 @@ namespace Server
 		Row RowOf(string generateId)
 		{
 			generateId = generateId ?? "";
-			if (!rows.TryGetValue(generateId, out Row row)) rows[generateId] = row = new Row { GenerateId = generateId };
+			if (!rows.TryGetValue(generateId, out Row row)) rows[generateId] = row = new Row { GenerateId = generateId, CountryCode = countries.GetValueOrDefault(generateId) };
 			row.Updated = DateTime.Now;
 			return row;
 		}

@@ -85,24 +85,10 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static bool pressed;
-		static bool wasPressed;
-		static bool down;
-		static bool up;
 
 		public static Vector3 mousePosition { get; internal set; }
 
-		internal static void Step()
-		{
-			down = pressed && !wasPressed;
-			up = !pressed && wasPressed;
-			wasPressed = pressed;
-		}
-
 		public static bool GetMouseButton(int button) { return button == 0 && pressed; }
-
-		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
-
-		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 	}
 
 	public static class Debug
@@ -148,10 +134,6 @@ namespace UnityEngine
 
 		public static void SetString(string key, string value) { values[key] = JsonSerializer.SerializeToElement(value); }
 
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-
-		public static void DeleteAll() { values.Clear(); }
-
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(values)); }
 	}
 
@@ -165,23 +147,15 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float seconds;
-
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-
 	/// <summary>
-	/// null waits for the next frame's update, WaitForEndOfFrame for the end of this frame,
-	/// WaitForSeconds for game time; a nested IEnumerator runs to its end first.
+	/// null waits for the next frame's update, WaitForEndOfFrame for the end of this frame; a nested
+	/// IEnumerator runs to its end first.
 	/// </summary>
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		object waiting;
-		float until;
 		int frame;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -193,7 +167,6 @@ namespace UnityEngine
 		internal bool Due(bool endOfFrame)
 		{
 			if (waiting is WaitForEndOfFrame) return endOfFrame;
-			if (waiting is WaitForSeconds) return !endOfFrame && Time.time >= until;
 			return !endOfFrame && Time.frameCount > frame;
 		}
 
@@ -212,7 +185,6 @@ namespace UnityEngine
 					stack.Push(inner);
 					continue;
 				}
-				if (waiting is WaitForSeconds wait) until = Time.time + wait.seconds;
 				frame = Time.frameCount;
 				return;
 			}

@@ -54,16 +54,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class AudioClip : Object { }
-
 	/// <summary>
 	/// Nothing is heard: Play prints the source's name (what the example shows as a sound played).
 	/// </summary>
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public Audio.AudioMixerGroup outputAudioMixerGroup;
-		public bool loop;
 
 		public bool isPlaying { get; private set; }
 

@@ -115,7 +115,6 @@ namespace UnityEngine
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
 			Time.frameCount++;
-			Input.Step();
 			foreach (var due in timed.Where(t => t.time <= Time.time).ToList())
 			{
 				timed.Remove(due);

@@ -14,7 +14,7 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public Quaternion localRotation = Quaternion.identity;
 
-		public Transform parent { get { return parentValue; } set { SetParent(value, true); } }
+		public Transform parent { get { return parentValue; } }
 
 		public int childCount { get { return children.Count; } }
 
@@ -57,12 +57,6 @@ namespace UnityEngine
 		{
 			get { return rotation.eulerAngles; }
 			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
 		}
 
 		/// <summary>

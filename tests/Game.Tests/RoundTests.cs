@@ -60,13 +60,13 @@ public class RoundTests : World
 		Program.Avoid(2);
 		Program.Hit();
 		S.continueButton.OnClick();
-		Host.Seconds(AppLovin.AdSeconds + 0.1f);
+		string printed = Printed(() => Host.Seconds(AppLovin.AdSeconds + 0.1f));
 
 		Assert.False(S.lineManager.GameOverFlg);
 		Assert.False(S.continueOffer.activeSelf);
 		float ballY = S.ball.transform.localPosition.y;
 		Assert.DoesNotContain(Barriers(), b => b.localPosition.y < ballY + 400);
-		Assert.True(AppLovin.IsIncentInterstitialReady());
+		Assert.Contains("[AppLovin] event LOADEDREWARDED", printed);
 		int score = LineManager.Score;
 		Program.Avoid(2);
 		Assert.True(LineManager.Score > score);

@@ -49,6 +49,7 @@ public class WebJobTests : World
 		Assert.Equal("YOU : OUT OF RANGE", Text(S.rankings, "userYourNumberText"));
 
 		S.bururun.GameStart();
+		Program.Avoid(4);
 		Program.Hit();
 		Host.Seconds(6);
 		int score = LineManager.Score;
@@ -60,6 +61,8 @@ public class WebJobTests : World
 		int own = rows.FindIndex(r => r[1] == score.ToString()) + 1;
 		Assert.True(own >= 3);
 		Assert.Equal("YOU : " + own + "th", Text(S.rankings, "userYourNumberText"));
+		RankingItem ownItem = Field<RectTransform>(S.rankings, "content").GetChild(own - 1).GetComponent<RankingItem>();
+		Assert.Equal(Utility.CountryCode, Text(ownItem, "countryText"));
 
 		var input = Field<InputField>(S.rankings, "inputField");
 		int since = Server.Requests.Count;
@@ -77,12 +80,21 @@ public class WebJobTests : World
 		Assert.Equal(new[] { "1st", "900000", "Ann" }, Rows()[0]);
 		Assert.Equal(score.ToString(), Text(S.rankings, "userScoreText"));
 
+		// A new day's first round beats that day's best but not the best score.
 		Server.Day = DateTime.Today.AddDays(-1);
-		RankingService.UpdateScore(others[1], 70, null, null, null);
+		LoginTimer.DailyBest = 0;
+		Host.Seconds(1);
+		S.bururun.GameStart();
+		Program.Hit();
+		Host.Seconds(6);
 		Server.Day = null;
+		int daily = LineManager.PreviousScore;
+		Assert.InRange(daily, 1, score - 1);
 		S.rankings.GenerateItemDaily();
 		Assert.Equal(DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), Sent("loadRankingDaily").Last()["date"]);
-		Assert.Contains(new[] { "1st", "70", "NO NAME" }, Rows());
+		Assert.Contains(new[] { "1st", daily.ToString(), "Bob" }, Rows());
+		S.rankings.GenerateItemHigh();
+		Assert.Equal(score.ToString(), Rows()[own - 1][1]);
 	}
 
 	[Fact]
