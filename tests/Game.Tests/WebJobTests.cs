@@ -58,7 +58,10 @@ public class WebJobTests : World
 		List<string[]> rows = Rows();
 		Assert.Equal(new[] { "1st", "90000", "Ann" }, rows[0]);
 		Assert.Equal(new[] { "2nd", "80000", "NO NAME" }, rows[1]);
-		int own = rows.FindIndex(r => r[1] == score.ToString()) + 1;
+		// Found by id: other tests' rows on the shared server can hold the same score.
+		int own = 0;
+		RankingService.LoadRankingScore(m => own = Array.FindIndex(m.list, r => r.generateId == Utility.GenerateId) + 1);
+		Assert.Equal(score.ToString(), rows[own - 1][1]);
 		Assert.True(own >= 3);
 		Assert.Equal("YOU : " + own + "th", Text(S.rankings, "userYourNumberText"));
 		RankingItem ownItem = Field<RectTransform>(S.rankings, "content").GetChild(own - 1).GetComponent<RankingItem>();
