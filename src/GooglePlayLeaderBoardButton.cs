@@ -12,9 +12,9 @@ public class GooglePlayLeaderBoardButton : MonoBehaviour
     {
         if (!GooglePlayGamesManager.googlePlaySignIn)
         {
-            // Passes OnClick itself as the callback, so after sign-in the click goes through this
-            // check again.
-            GooglePlayGamesManager.SignIn(this.OnClick);
+            // The callback also runs when sign-in fails, so it shows the leaderboard only once signed
+            // in rather than asking to sign in again.
+            GooglePlayGamesManager.SignIn(() => { if (GooglePlayGamesManager.googlePlaySignIn) Social.ShowLeaderboardUI(); });
         }
         else
         {

@@ -115,23 +115,23 @@ public class LoginTimer : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Time.time is seconds since startup, so the value added on quit or pause is the whole
-		// session so far, not the time since the last pause.
+		// Time.time is seconds since startup, so the value stored on quit or pause is the whole
+		// session so far.
 		time = Time.time;
 	}
 	//時間を測る
 	//ゲームが閉じられた時のイベント
 	void OnApplicationQuit()
 	{
-		// Quit and pause add the same session time, so a pause followed by quit adds it twice;
+		// The session so far replaces the stored value, so a pause followed by quit counts it once;
 		// floored to whole seconds.
-		OneLoginSecond += Mathf.FloorToInt (time);
+		OneLoginSecond = Mathf.FloorToInt (time);
 		PlayerPrefs.Save ();
 		DataSend ();
 	}
 	void OnApplicationPause(bool pause)
 	{
-		OneLoginSecond += Mathf.FloorToInt (time);
+		OneLoginSecond = Mathf.FloorToInt (time);
 		PlayerPrefs.Save ();
 		DataSend ();
 	}

@@ -18,8 +18,8 @@ public class ObjectSetActive : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        // Replaces any inspector target on every enable, so OnClick always acts on this object.
-        target = this.gameObject;
+        // Without an inspector target, OnClick acts on this object.
+        if (target == null) { target = this.gameObject; }
     }
 
     /// <summary>

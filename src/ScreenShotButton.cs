@@ -24,7 +24,7 @@ public class ScreenShotButton : MonoBehaviour
 	private string folderPath 	= string.Empty;
 	private string AbsoluteFolderPath { get { return Cross.Android.UserData.ExternalStorageDirectory + folderPath; } }
 
-	private string AbsolutePath	{ get { return AbsoluteFolderPath + "/" + fileName; } }
+	private string AbsolutePath	{ get { return Application.platform == RuntimePlatform.Android ? AbsoluteFolderPath + "/" + fileName : path; } }
 
 	private const string line1Jp = "絶対ハマる！新感覚アクションゲーム";
 	private const string line1En = "OMG!!";
@@ -113,10 +113,10 @@ public class ScreenShotButton : MonoBehaviour
 				{
 					if(!Directory.Exists(AbsoluteFolderPath))
 					{
-						// A failed create is ignored; the capture then never produces a file and
-						// CaptureWait keeps polling.
+						// Without the folder the capture never produces a file, so a failed create
+						// ends the tap here.
 						try{ var dirInfo = Directory.CreateDirectory(AbsoluteFolderPath); }
-						catch {}
+						catch { click = false; return; }
 					}
 
 					// CaptureScreenshot takes a path relative to the app data folder on Android,
@@ -283,9 +283,9 @@ public class ScreenShotButton : MonoBehaviour
 
 	void TextureRelease()
 	{
-		if(targetTexture.mainTexture != null)
+		if(targetTexture.texture != null)
 		{
-			Destroy(targetTexture.mainTexture);
+			Destroy(targetTexture.texture);
 		}
 	}
 

@@ -1,5 +1,6 @@
-// Stand-in for the Google Play Games plug-in (a sign-in service): sign-in succeeds, reported scores
-// are kept as the best per leaderboard, and the leaderboard is printed.
+// Stand-in for the Google Play Games plug-in (a sign-in service): sign-in succeeds unless a test
+// has the user cancel it, reported scores are kept as the best per leaderboard, and the leaderboard
+// is printed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,6 +16,8 @@ namespace GooglePlayGames
 
 		public bool authenticated { get; private set; }
 
+		public bool Cancels;
+
 		public ILocalUser localUser { get { return this; } }
 
 		public static PlayGamesPlatform Activate()
@@ -25,9 +28,9 @@ namespace GooglePlayGames
 
 		public void Authenticate(Action<bool> callback)
 		{
-			authenticated = true;
-			Debug.Log("[PlayGames] signed in");
-			callback(true);
+			authenticated = !Cancels;
+			Debug.Log(authenticated ? "[PlayGames] signed in" : "[PlayGames] sign-in cancelled");
+			callback(authenticated);
 		}
 
 		public void SignOut()

@@ -16,9 +16,9 @@ namespace UnityEngine
 	public static class Application
 	{
 		/// <summary>
-		/// The game is an Android game, so it always runs on that platform here.
+		/// The game is an Android game, so it runs on that platform unless the host says otherwise.
 		/// </summary>
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
 
 		public static string persistentDataPath { get; internal set; }
 

@@ -171,8 +171,6 @@ namespace UnityEngine.UI
 	{
 		public Texture texture;
 
-		public override Texture mainTexture { get { return texture; } }
-
 		/// <summary>
 		/// Sizes the rectangle to the texture's pixels.
 		/// </summary>
@@ -195,7 +193,5 @@ namespace UnityEngine.UI
 		public Color color = Color.white;
 
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
-
-		public virtual Texture mainTexture { get { return null; } }
 	}
 }

@@ -1,5 +1,5 @@
 // Not Unity's: the controls of the program that hosts the engine stand-in (the player loop, the
-// level builder, input, screen size, paths, language and random seed). Unity's own player does this
+// level builder, input, screen size, paths, platform, language and random seed). Unity's own player does this
 // part on a device; here an example or a test drives it.
 using System;
 using System.Collections.Generic;
@@ -41,6 +41,7 @@ namespace UnityEngine
 			Time.time = 0;
 			Time.frameCount = 0;
 			AudioListener.volume = 1;
+			Application.platform = RuntimePlatform.Android;
 			Application.persistentDataPath = Path.Combine(Path.GetFullPath(storageRoot), "Android", "data", Application.identifier, "files");
 			Directory.CreateDirectory(Application.persistentDataPath);
 			PlayerPrefs.Load();
@@ -55,6 +56,8 @@ namespace UnityEngine
 		}
 
 		public static void Language(SystemLanguage language) { Application.systemLanguage = language; }
+
+		public static void Platform(RuntimePlatform platform) { Application.platform = platform; }
 
 		/// <summary>
 		/// Where the pointer is, in screen pixels, and whether the finger is down.

@@ -30,13 +30,24 @@ public class ShareAndLeaderboardTests : World
 		Assert.Contains("text: 絶対ハマる！新感覚アクションゲーム\n\nいっしょにあそぼう！！\n\nAndroid", shared);
 		shot = Field<RawImage>(S.screenShot, "targetTexture");
 		Assert.Equal((400f, 225f), (shot.rectTransform.sizeDelta.x, shot.rectTransform.sizeDelta.y));
+
+		Relaunch();
+		Host.Platform(RuntimePlatform.IPhonePlayer);
+		Host.Frame();
+		shared = Printed(() => { S.screenShot.OnClick(); Host.Frames(4); });
+		Assert.StartsWith("[Share] image: " + Application.persistentDataPath + "/", shared.Substring(shared.IndexOf("[Share] image: ")));
 	}
 
 	[Fact]
 	public void LeaderboardButtonSignsInFirstThenShowsTheReportedScores()
 	{
 		var button = new GameObject("b").AddComponent<GooglePlayLeaderBoardButton>();
+		PlayGamesPlatform.Instance.Cancels = true;
 		string shown = Printed(button.OnClick);
+		Assert.Equal(1, shown.Split("sign-in cancelled").Length - 1);
+		Assert.DoesNotContain("leaderboards:", shown);
+		PlayGamesPlatform.Instance.Cancels = false;
+		shown = Printed(button.OnClick);
 		Assert.True(shown.IndexOf("signed in") < shown.IndexOf("leaderboards:"));
 		Assert.True(GooglePlayGamesManager.googlePlaySignIn);
 		GooglePlayGamesManager.GooglePlayScoreSet(42, "board_t");

@@ -30,7 +30,7 @@ public class UiComponentTests : World
 		Host.Frame();
 		Assert.True(S.reviewRoot.activeSelf);
 		Assert.Contains("[OpenURL] http://store.example/app", Printed(Kids<OpenUrl>(S.reviewRoot.transform)[0].Open));
-		S.reviewRoot.GetComponent<ObjectSetActive>().OnClick();
+		Kids<ObjectSetActive>(S.reviewRoot.transform)[0].OnClick();
 		Assert.False(S.reviewRoot.activeSelf);
 	}
 

@@ -128,9 +128,10 @@ public class WebJobTests : World
 		Host.Seconds(2.5f);
 		int since = Server.Requests.Count;
 		Host.Pause(true);
+		Host.Pause(false);
 		Host.Quit();
 		Dictionary<string, string>[] sent = Sent("common/insertCommonHistory", since);
-		Assert.Equal(new[] { "2", "2", "4" }, new[] { sent[0]["kind"], sent[0]["value03"], sent[1]["value03"] });
+		Assert.Equal(new[] { "2", "2", "2", "2" }, new[] { sent[0]["kind"], sent[0]["value03"], sent[1]["value03"], sent[2]["value03"] });
 		Assert.All(sent, f => Assert.Equal(("2", Utility.GenerateId), (f["value04"], f["generateId"])));
 		Assert.All(sent, f => Assert.Equal(4, f.Count));
 	}

@@ -35,6 +35,7 @@ public abstract class World
 		LineManager.BridgeFlg = LineManager.FirstFlg = false;
 		Bururun.SecondFlg = Bururun.HighScoreFlg = Bururun.DailyBestFlg = false;
 		GooglePlayGamesManager.googlePlaySignIn = false;
+		GooglePlayGames.PlayGamesPlatform.Instance.Cancels = false;
 		Host.Level = Scene.Build;
 		Host.LoadLevel();
 	}
