@@ -1,6 +1,6 @@
 // Not Unity's: the controls of the program that hosts the engine stand-in (the player loop, the
-// level builder, input, screen size, paths, platform, language and random seed). Unity's own player does this
-// part on a device; here an example or a test drives it.
+// level builder, input, screen size, paths, platform, language and random seed). Unity's own player
+// does this part on a device; here an example or a test drives it.
 using System;
 using System.Collections.Generic;
 using System.IO;
