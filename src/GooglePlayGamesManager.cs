@@ -45,7 +45,7 @@ public class GooglePlayGamesManager : SingletonMonoBehaviour<GooglePlayGamesMana
         googlePlaySignIn = false;
     }
 
-    static System.Action<bool> ea;
+    static System.Action<bool> reportScoreResult;
     /// <summary>
     /// スコアを登録
     /// </summary>
@@ -53,19 +53,16 @@ public class GooglePlayGamesManager : SingletonMonoBehaviour<GooglePlayGamesMana
     /// <param name="id">対象のID</param>
     public static void GooglePlayScoreSet(int score,string id)
     {
-        // ReportScore takes a long; widening an int never loses value.
-        long score1 = (long)score;
-        string id1 = id;
-        if (ea == null)
+        if (reportScoreResult == null)
         {
-            ea = (success) =>
+            reportScoreResult = (success) =>
                     {
                         Debug.Log("login: " + success);
                     };
         }
         // The same callback is reused for every report; it logs "login:" although it reports the
         // score submission result, not sign-in.
-        Social.ReportScore(score1, id1, ea
+        Social.ReportScore(score, id, reportScoreResult
         );
     }
 
