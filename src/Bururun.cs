@@ -312,7 +312,7 @@ public class Bururun : MonoBehaviour
         Leaf generate = Instantiate<Leaf>(leaf);
         // Keeps world position while taking the template's parent, then the scale is reset because
         // reparenting can change it.
-        generate.transform.transform.SetParent(leaf.transform.parent, true);
+        generate.transform.SetParent(leaf.transform.parent, true);
         generate.transform.localScale = new Vector3(1, 1, 1);
 
         generate.transform.localPosition = new Vector3

@@ -222,7 +222,7 @@ public class Line : MonoBehaviour
     {
         Bar1 bar1Instance = Instantiate
             (hundredBar);
-        bar1Instance.transform.transform.SetParent(transform, true);
+        bar1Instance.transform.SetParent(transform, true);
 
         bar1Instance.transform.localScale = new Vector3(1, 1, 1);
 
@@ -240,7 +240,7 @@ public class Line : MonoBehaviour
     {
         Bar2 bar2Instance = Instantiate
             (bestBar);
-        bar2Instance.transform.transform.SetParent(transform, true);
+        bar2Instance.transform.SetParent(transform, true);
 
         bar2Instance.transform.localScale = new Vector3(1, 1, 1);
 
@@ -254,7 +254,7 @@ public class Line : MonoBehaviour
     {
         Bar1 dailyInstance = Instantiate
             (dailyBest);
-        dailyInstance.transform.transform.SetParent(transform, true);
+        dailyInstance.transform.SetParent(transform, true);
 
         dailyInstance.transform.localScale = new Vector3(1, 1, 1);
 
@@ -270,7 +270,7 @@ public class Line : MonoBehaviour
     {
         Bar1 previousInstance = Instantiate
             (previous);
-        previousInstance.transform.transform.SetParent(transform, true);
+        previousInstance.transform.SetParent(transform, true);
 
         previousInstance.transform.localScale = new Vector3(1, 1, 1);
 
