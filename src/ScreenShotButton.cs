@@ -115,7 +115,7 @@ public class ScreenShotButton : MonoBehaviour
 					{
 						// Without the folder the capture never produces a file, so a failed create
 						// ends the tap here.
-						try{ var dirInfo = Directory.CreateDirectory(AbsoluteFolderPath); }
+						try{ Directory.CreateDirectory(AbsoluteFolderPath); }
 						catch { click = false; return; }
 					}
 
@@ -257,19 +257,19 @@ public class ScreenShotButton : MonoBehaviour
 	{
 		if(Application.platform != RuntimePlatform.Android) return;
 
-		using (var url = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using (var context = url.GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getApplicationContext"))
+			using (var context = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getApplicationContext"))
 			{
 				using (var scanner = new AndroidJavaClass("android.media.MediaScannerConnection"))
 				{
 					using (var env = new AndroidJavaClass("android.os.Environment"))
 					{
-						using (var path = env.CallStatic<AndroidJavaObject>("getExternalStorageDirectory"))
+						using (var storageDirectory = env.CallStatic<AndroidJavaObject>("getExternalStorageDirectory"))
 						{
 							// fileName is appended straight to the storage root, so it must begin
 							// with "/".
-							string target = path.Call<string>("toString") + fileName;
+							string target = storageDirectory.Call<string>("toString") + fileName;
 							Debug.Log("search path : " + target);
 
 							scanner.CallStatic("scanFile",
@@ -310,20 +310,20 @@ public class ScreenShotButton : MonoBehaviour
 		zoomFilter.SetActive(false);
 	}
 
-	private static System.Action<Main> ih;
+	private static System.Action<Main> mainLoaded;
 	void UrlCheck()
 	{
-		if(ih == null)
+		if(mainLoaded == null)
 		{
 			// Cached in a static so repeat checks reuse the same delegate.
-			ih = (Cross.WebService.Main m) => 
+			mainLoaded = (Cross.WebService.Main m) => 
 			{
 				if(m == null || m.data.Length == 0 || m.data[0] == null || m.data[0].string01 == null) return;
 
-				AndroidURL = m.data[0].string01.ToString();
+				AndroidURL = m.data[0].string01;
 			};
 		}
 
-		Cross.WebService.Service.LoadMain(ih);
+		Cross.WebService.Service.LoadMain(mainLoaded);
 	}
 }
