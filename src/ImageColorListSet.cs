@@ -81,7 +81,7 @@ public class ImageColorListSet : MonoBehaviour
     public static float ToRoundDown(float fValue, int iDigits)
     {
         // Example: ToRoundDown(0.678f, 2) gives Floor(67.8) / 100 = 0.67.
-        float fCoef = Mathf.Pow(10, (float)iDigits);
+        float fCoef = Mathf.Pow(10, iDigits);
         // Floor for positives and Ceil otherwise truncates toward zero, so -0.678 gives -0.67.
         if (fValue > 0)
         {
