@@ -359,15 +359,15 @@ public class Bururun : MonoBehaviour
     /// <summary>
     /// Hides the pointing finger only while an ad is actually shown.
     /// </summary>
-    public void AdCheck(bool aa)
+    public void AdCheck(bool shown)
     {
-        if (aa)
+        if (shown)
         {
             finger.SetActive(false);
         }
     }
 
-    public void AdFinish(bool aa)
+    public void AdFinish(bool closed)
     {
         finger.SetActive(true);
     }

@@ -34,10 +34,10 @@ public class Eye : MonoBehaviour
     {
         // aSpeed 0.02 moves 2% of the remaining gap per frame, so the eye eases toward the target
         // at a rate that depends on frame rate.
-        Vector3 a = Vector3.Lerp(transform.position, target.transform.position, aSpeed);
+        Vector3 eased = Vector3.Lerp(transform.position, target.transform.position, aSpeed);
 
         transform.position = new Vector3
-            (a.x, a.y, target.transform.position.z);
+            (eased.x, eased.y, target.transform.position.z);
 
         x = transform.localPosition.x;
         y = transform.localPosition.y;

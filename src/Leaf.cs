@@ -39,8 +39,8 @@ public class Leaf : MonoBehaviour
 
         // The 0.001 offset keeps the spin speed from being exactly zero; the speed ends up between
         // -20 and 20 degrees per frame.
-        var rIE = (Random.Range(0, 2) != 0 ? -1 : 1) * (Random.value + 0.001f);
-        rndSpeed = rIE * 20;
+        var spinRate = (Random.Range(0, 2) != 0 ? -1 : 1) * (Random.value + 0.001f);
+        rndSpeed = spinRate * 20;
         speed = rndSpeed;
 
         float rot = Random.value * 360;

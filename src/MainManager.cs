@@ -42,10 +42,10 @@ public class MainManager : MainManagerBase
 		// login always re-registers.
 		register = () =>
 		{
-			Cross.WebService.Service.UserRegister((User u1) =>
+			Cross.WebService.Service.UserRegister((User user) =>
 			{
 				// An empty or failed registration stops the chain without retrying.
-				if(u1 == null || string.IsNullOrEmpty(u1.generateId)) return;
+				if(user == null || string.IsNullOrEmpty(user.generateId)) return;
 
 				// InitializeRegister runs only for a first registration, before the id is stored.
 				if(string.IsNullOrEmpty(Utility.GenerateId))
@@ -53,9 +53,9 @@ public class MainManager : MainManagerBase
 					InitializeRegister();
 				}
 
-				if(Utility.GenerateId != u1.generateId)
+				if(Utility.GenerateId != user.generateId)
 				{
-					Utility.GenerateId = u1.generateId;
+					Utility.GenerateId = user.generateId;
 				}
 
 				login();
@@ -64,18 +64,18 @@ public class MainManager : MainManagerBase
 
 		login = () =>
 		{
-			Cross.WebService.Service.UserLogin((User u1) =>
+			Cross.WebService.Service.UserLogin((User user) =>
 			{
 				//login失敗はregisterへ
-				if(u1 == null || string.IsNullOrEmpty(u1.generateId))
+				if(user == null || string.IsNullOrEmpty(user.generateId))
 				{
 					register();
 				}
 				else
 				{
-					if(u1.userId > 0)
+					if(user.userId > 0)
 					{
-						OnRegisterFinish(u1.userId);
+						OnRegisterFinish(user.userId);
 					}
 
 					Cross.WebService.Service.UpdateUserDailyHistory(null, null, null);
