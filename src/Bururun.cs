@@ -399,28 +399,29 @@ public class Bururun : MonoBehaviour
     }
 
     /// <summary>
-    /// Only 0, 6 and 7 move a check mark; any other value is stored but leaves the marks unchanged.
+    /// Only Bgm1, Bgm2 and Bgm3 move a check mark; any other value is stored but leaves the marks
+    /// unchanged.
     /// </summary>
     public void BgmSet(int bgm)
     {
         AudioManager.BgmNumber = bgm;
         PlayerPrefs.Save();
 
-        if (bgm == 0)
+        if (bgm == (int)Audio.Bgm1)
         {
             check1.color = new Color(1f, 1f, 1f, 1f);
             check2.color = new Color(1f, 1f, 1f, 0f);
             check3.color = new Color(1f, 1f, 1f, 0f);
         }
 
-        if (bgm == 6)
+        if (bgm == (int)Audio.Bgm2)
         {
             check1.color = new Color(1f, 1f, 1f, 0f);
             check2.color = new Color(1f, 1f, 1f, 1f);
             check3.color = new Color(1f, 1f, 1f, 0f);
         }
 
-        if (bgm == 7)
+        if (bgm == (int)Audio.Bgm3)
         {
             check1.color = new Color(1f, 1f, 1f, 0f);
             check2.color = new Color(1f, 1f, 1f, 0f);
@@ -430,21 +431,21 @@ public class Bururun : MonoBehaviour
 
     private void BgmFirst(int bgm)
     {
-        if (bgm == 0)
+        if (bgm == (int)Audio.Bgm1)
         {
             check1.color = new Color(1f, 1f, 1f, 1f);
             check2.color = new Color(1f, 1f, 1f, 0f);
             check3.color = new Color(1f, 1f, 1f, 0f);
         }
 
-        if (bgm == 6)
+        if (bgm == (int)Audio.Bgm2)
         {
             check1.color = new Color(1f, 1f, 1f, 0f);
             check2.color = new Color(1f, 1f, 1f, 1f);
             check3.color = new Color(1f, 1f, 1f, 0f);
         }
 
-        if (bgm == 7)
+        if (bgm == (int)Audio.Bgm3)
         {
             check1.color = new Color(1f, 1f, 1f, 0f);
             check2.color = new Color(1f, 1f, 1f, 0f);
