@@ -4,8 +4,7 @@ using System;
 namespace Cross
 {
 	/// <summary>
-	/// Non-nullable mirror of the ranking row, with a publicId and a count in place of total; only
-	/// the constructors are shown.
+	/// Non-nullable mirror of the ranking row, with a publicId and a count in place of total.
 	/// </summary>
 	public class RankingTable
 	{

@@ -10,7 +10,7 @@ namespace Cross.WebService
 		public static RankingTable RankingTable { get; private set; }
 
 		/// <summary>
-		/// Constant false; nothing shown reads it.
+		/// Constant false; nothing reads it.
 		/// </summary>
 		const bool UpdateRankingTable = false;
 
