@@ -14,7 +14,7 @@ public class Barrier : MonoBehaviour
 	/// Distance below the origin at which a normal barrier is removed; long ones go twice as far,
 	/// to -1600.
 	/// </summary>
-	private const float GenerateY = 800f;
+	private const float DestroyY = 800f;
 
 	[SerializeField]
 	LineManager lineManager;
@@ -42,7 +42,7 @@ public class Barrier : MonoBehaviour
 				lineManager.GenerateBarrier (1000);
 				generateFlg = true;
 			}
-			if (transform.localPosition.y < -GenerateY) {
+			if (transform.localPosition.y < -DestroyY) {
 				Destroy (gameObject);
 			}
 		} else {
@@ -50,7 +50,7 @@ public class Barrier : MonoBehaviour
 				lineManager.GenerateBarrier (longY + 200);
 				generateFlg = true;
 			}
-			if (transform.localPosition.y < -GenerateY*2) {
+			if (transform.localPosition.y < -DestroyY*2) {
 				Destroy (gameObject);
 			}
 		}
