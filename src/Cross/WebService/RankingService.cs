@@ -205,13 +205,13 @@ namespace Cross.WebService
 		/// </summary>
 		public static JsonOperation LoadRankingScore (Action<Ranking> result)
 		{
-			Action<JsonOperation> successListner = (JsonOperation jo) => {
+			Action<JsonOperation> finallyListener = (JsonOperation jo) => {
 				Ranking ranking = jo == null ? null : jo.GetJson<Ranking> ();
 				if (result != null) {
 					result (ranking);
 				}
 			};
-			return LoadRankingScore (null, null, successListner);
+			return LoadRankingScore (null, null, finallyListener);
 		}
 		public static JsonOperation LoadRankingScore (Action<JsonOperation> success, Action<JsonOperation> failure, Action<JsonOperation> @finally)
 		{
@@ -223,19 +223,19 @@ namespace Cross.WebService
 		/// </summary>
 		public static JsonOperation LoadRankingScore (Action<JsonOperation> success, Action<JsonOperation> failure, Action<JsonOperation> @finally, params int[] id)
 		{
-			string i = string.Empty;
+			string idText = string.Empty;
 			if (id != null && id.Length > 0) {
 				for (int j = 0, k = id.Length; j < k; j++) {
-					if (string.IsNullOrEmpty (i)) {
-						i = i + id [j];
+					if (string.IsNullOrEmpty (idText)) {
+						idText = idText + id [j];
 					} else {
 
-						i = i + "_" + id [j];
+						idText = idText + "_" + id [j];
 					}
 				}
 			}
 
-			JsonOperation result = JsonManager.Create("http://app.example:8080/AvoidWeb/rest/ranking/loadRankingHigh", success, failure, @finally, "id",(i));
+			JsonOperation result = JsonManager.Create("http://app.example:8080/AvoidWeb/rest/ranking/loadRankingHigh", success, failure, @finally, "id",(idText));
 			result.Start();
 			return result;
 		}
@@ -246,13 +246,13 @@ namespace Cross.WebService
 		}
 		public static JsonOperation LoadRankingTotal (Action<Ranking> result)
 		{
-			Action<JsonOperation> successListner = (JsonOperation jo) => {
+			Action<JsonOperation> finallyListener = (JsonOperation jo) => {
 				Ranking ranking = jo == null ? null : jo.GetJson<Ranking> ();
 				if (result != null) {
 					result (ranking);
 				}
 			};
-			return LoadRankingTotal (null, null, successListner);
+			return LoadRankingTotal (null, null, finallyListener);
 		}
 		public static JsonOperation LoadRankingTotal (Action<JsonOperation> success, Action<JsonOperation> failure, Action<JsonOperation> @finally)
 		{
@@ -264,19 +264,19 @@ namespace Cross.WebService
 		public static JsonOperation LoadRankingTotal (Action<JsonOperation> success, Action<JsonOperation> failure, Action<JsonOperation> @finally, params int[] id)
 		{
 
-			string i = string.Empty;
+			string idText = string.Empty;
 			if (id != null && id.Length > 0) {
 				for (int j = 0, k = id.Length; j < k; j++) {
-					if (string.IsNullOrEmpty (i)) {
-						i = i + id [j];
+					if (string.IsNullOrEmpty (idText)) {
+						idText = idText + id [j];
 					} else {
 						
-						i = i + "_" + id [j];
+						idText = idText + "_" + id [j];
 					}
 				}
 			}
 		
-			JsonOperation result = JsonManager.Create("http://app.example:8080/AvoidWeb/rest/ranking/loadRankingTotal", success, failure, @finally, "id",(i));
+			JsonOperation result = JsonManager.Create("http://app.example:8080/AvoidWeb/rest/ranking/loadRankingTotal", success, failure, @finally, "id",(idText));
 			result.Start();
 			return result;
 		}
@@ -287,13 +287,13 @@ namespace Cross.WebService
 		}
 		public static JsonOperation LoadRankingDaily (Action<Ranking> result)
 		{
-			Action<JsonOperation> successListner = (JsonOperation jo) => {
+			Action<JsonOperation> finallyListener = (JsonOperation jo) => {
 				Ranking ranking = jo == null ? null : jo.GetJson<Ranking> ();
 				if (result != null) {
 					result (ranking);
 				}
 			};
-			return LoadRankingDaily (null, null, successListner);
+			return LoadRankingDaily (null, null, finallyListener);
 		}
 		public static JsonOperation LoadRankingDaily (Action<JsonOperation> success, Action<JsonOperation> failure, Action<JsonOperation> @finally)
 		{
@@ -305,14 +305,14 @@ namespace Cross.WebService
 		public static JsonOperation LoadRankingDaily (Action<JsonOperation> success, Action<JsonOperation> failure, Action<JsonOperation> @finally, params int[] id)
 		{
 
-			string i = string.Empty;
+			string idText = string.Empty;
 			if (id != null && id.Length > 0) {
 				for (int j = 0, k = id.Length; j < k; j++) {
-					if (string.IsNullOrEmpty (i)) {
-						i = i + id [j];
+					if (string.IsNullOrEmpty (idText)) {
+						idText = idText + id [j];
 					} else {
 						
-						i = i + "_" + id [j];
+						idText = idText + "_" + id [j];
 					}
 				}
 			}
