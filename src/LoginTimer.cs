@@ -77,15 +77,15 @@ public class LoginTimer : MonoBehaviour
 
 		// Dates are compared as yyyyMMdd numbers, e.g. 2024-03-09 gives 20240309, so a later day
 		// always compares greater; zero padding of month and day is what keeps the order right.
-		string today,anotherday,otherdata,othermonth,otherday;
+		string today,anotherday,otheryear,othermonth,otherday;
 		today = System.DateTime.Today.Year.ToString();
 		today += System.DateTime.Today.Month.ToString("00");
 		today += System.DateTime.Today.Day.ToString("00");
 
-		otherdata = Year.ToString ();
+		otheryear = Year.ToString ();
 		othermonth = Month.ToString ("00");
 		otherday = Day.ToString("00");
-		anotherday = otherdata + othermonth + otherday;
+		anotherday = otheryear + othermonth + otherday;
 
 		// Only a forward date change clears DailyBest; setting the clock back leaves the stored
 		// day and daily best untouched.
