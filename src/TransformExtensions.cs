@@ -14,8 +14,8 @@ public static class TransformExtensions
     {
         float diff = GetForwardDiffPoint(forward);
 
-        var diffA = target - self.position;
-        float angleZ = Mathf.Atan2(diffA.y, diffA.x) * Mathf.Rad2Deg;
+        var toTarget = target - self.position;
+        float angleZ = Mathf.Atan2(toTarget.y, toTarget.x) * Mathf.Rad2Deg;
 
         // With forward up the sprite's up axis faces the target, so 90 is taken off the atan2
         // angle measured from +X.
