@@ -66,9 +66,9 @@ public class ServerDataDialogUGUI : ServerDataDialogBase
 		}
 	}
 
-	protected override void OnCommonButton(DialogButtonType buttonType, int _int, string _string)
+	protected override void OnCommonButton(DialogButtonType buttonType, int buttonInt, string buttonString)
 	{
-		base.OnCommonButton(buttonType, _int, _string);
+		base.OnCommonButton(buttonType, buttonInt, buttonString);
 		// Hides after the base handles the button, for every button type.
 		root.SetActive(false);
 	}

@@ -140,14 +140,14 @@ namespace Cross.Android
 		/// <summary>
 		/// Does what the button is for, then closes the dialog.
 		/// </summary>
-		protected virtual void OnCommonButton(DialogButtonType buttonType, int _int, string _string)
+		protected virtual void OnCommonButton(DialogButtonType buttonType, int buttonInt, string buttonString)
 		{
 			switch(buttonType)
 			{
 			case DialogButtonType.OpenUrl:
-				if(!string.IsNullOrEmpty(_string))
+				if(!string.IsNullOrEmpty(buttonString))
 				{
-					Application.OpenURL(_string);
+					Application.OpenURL(buttonString);
 				}
 				break;
 			}
