@@ -34,7 +34,7 @@ public class RankingManager : MonoBehaviour
 	InputField inputField;				//RankingのNoNameによって、ユーザーが自分で名前をいれるときのテキストボックス
 
 	//スコア用
-	public readonly string bestScoreGetKey = "HighScoreSave";			//基準になるハイスコアを取得するのに使う
+	public readonly string bestScoreGetKey = LineManager.HighScoreSave;			//基準になるハイスコアを取得するのに使う
 
 	/// <summary>
 	/// Both values live in PlayerPrefs and are read fresh on every access.
